@@ -182,9 +182,8 @@ namespace MatrixGrower
                             // the reader actually consumed.
                             lBytesRead += m_aColumns[j].intWidth;
                         }
-                        // PeekChar returns -1 at end of stream, which ends the loop after a
-                        // complete record.
-                        if (binReader.PeekChar().Equals(-1))
+                        // The end of the stream ends the loop after a complete record.
+                        if (binReader.BaseStream.Position >= binReader.BaseStream.Length)
                             bContinue = false;
                         else
                         {

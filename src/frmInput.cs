@@ -7,13 +7,13 @@ namespace MatrixGrower
 {
 	internal class frmInput : System.Windows.Forms.Form, IProgress
 	{
-		private System.Windows.Forms.RaftingContainer leftRaftingContainer;
-		private System.Windows.Forms.RaftingContainer leftRaftingContainer1;
-		private System.Windows.Forms.RaftingContainer topRaftingContainer;
-		private System.Windows.Forms.RaftingContainer bottomRaftingContainer;
+		private System.Windows.Forms.ToolStripPanel leftRaftingContainer;
+		private System.Windows.Forms.ToolStripPanel leftRaftingContainer1;
+		private System.Windows.Forms.ToolStripPanel topRaftingContainer;
+		private System.Windows.Forms.ToolStripPanel bottomRaftingContainer;
 		private System.Windows.Forms.Button btnGo;
 		private System.Windows.Forms.StatusStrip statusStrip1;
-		private System.Windows.Forms.StatusStripPanel stpStatus;
+		private System.Windows.Forms.ToolStripStatusLabel stpStatus;
 		private System.Windows.Forms.ToolStripProgressBar statusValueToolStripProgressBar;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
@@ -436,9 +436,9 @@ namespace MatrixGrower
 				}
 
 				intNumberofIterations++;
-				// With a maximum of 10 the loop ends after the eleventh pass. That pass is neither
-				// convergence-checked nor followed by Calculate, and 11 is reported.
-				if (intNumberofIterations > p_intMaxNumberOfIterations) {
+				// With a maximum of 10 the loop ends after the tenth pass. That pass is neither
+				// convergence-checked nor followed by Calculate, and 10 is reported.
+				if (intNumberofIterations >= p_intMaxNumberOfIterations) {
 					b1 = false;
 				}
 				else {
@@ -749,12 +749,12 @@ namespace MatrixGrower
 		{
 			System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
-			this.leftRaftingContainer = new System.Windows.Forms.RaftingContainer();
-			this.leftRaftingContainer1 = new System.Windows.Forms.RaftingContainer();
-			this.topRaftingContainer = new System.Windows.Forms.RaftingContainer();
-			this.bottomRaftingContainer = new System.Windows.Forms.RaftingContainer();
+			this.leftRaftingContainer = new System.Windows.Forms.ToolStripPanel();
+			this.leftRaftingContainer1 = new System.Windows.Forms.ToolStripPanel();
+			this.topRaftingContainer = new System.Windows.Forms.ToolStripPanel();
+			this.bottomRaftingContainer = new System.Windows.Forms.ToolStripPanel();
 			this.statusStrip1 = new System.Windows.Forms.StatusStrip();
-			this.stpStatus = new System.Windows.Forms.StatusStripPanel();
+			this.stpStatus = new System.Windows.Forms.ToolStripStatusLabel();
 			this.statusValueToolStripProgressBar = new System.Windows.Forms.ToolStripProgressBar();
 			this.btnGo = new System.Windows.Forms.Button();
 			this.label2 = new System.Windows.Forms.Label();
@@ -780,10 +780,6 @@ namespace MatrixGrower
 			this.label4 = new System.Windows.Forms.Label();
 			this.txtDB = new System.Windows.Forms.TextBox();
 			this.btnBrowseDB = new System.Windows.Forms.Button();
-			((System.ComponentModel.ISupportInitialize)(this.leftRaftingContainer)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.leftRaftingContainer1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.topRaftingContainer)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.bottomRaftingContainer)).BeginInit();
 			this.bottomRaftingContainer.SuspendLayout();
 			this.statusStrip1.SuspendLayout();
 			this.groupBox1.SuspendLayout();
@@ -821,20 +817,17 @@ namespace MatrixGrower
 			this.statusStrip1.Location = new System.Drawing.Point(0, 0);
 			this.statusStrip1.Name = "statusStrip1";
 			this.statusStrip1.Padding = new System.Windows.Forms.Padding(0, 0, 12, 0);
-			this.statusStrip1.Raft = System.Windows.Forms.RaftingSides.Bottom;
 			this.statusStrip1.TabIndex = 0;
 			this.statusStrip1.Text = "statusStrip1";
 			// 
 			// stpStatus
 			// 
 			this.stpStatus.Name = "stpStatus";
-			this.stpStatus.SettingsKey = "frmInput.statusToolStripProgressBar";
 			// 
 			// statusValueToolStripProgressBar
 			// 
 			this.statusValueToolStripProgressBar.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
 			this.statusValueToolStripProgressBar.Name = "statusValueToolStripProgressBar";
-			this.statusValueToolStripProgressBar.SettingsKey = "frmInput.statusValueToolStripProgressBar";
 			this.statusValueToolStripProgressBar.Size = new System.Drawing.Size(300, 15);
 			this.statusValueToolStripProgressBar.Text = "Status Value";
 			// 
@@ -996,7 +989,7 @@ namespace MatrixGrower
 			this.dgBatch.Name = "dgBatch";
 			this.dgBatch.ReadOnly = true;
 			this.dgBatch.RowHeadersDefaultCellStyle = dataGridViewCellStyle1;
-			this.dgBatch.RowsResizable = false;
+			this.dgBatch.AllowUserToResizeRows = false;
 			this.dgBatch.RowTemplate.Height = 24;
 			this.dgBatch.Size = new System.Drawing.Size(774, 175);
 			this.dgBatch.TabIndex = 50;
@@ -1110,10 +1103,6 @@ namespace MatrixGrower
 			this.Name = "frmInput";
 			this.Text = "Matrix Grower";
 			this.Load += new System.EventHandler(this.frmInput_Load);
-			((System.ComponentModel.ISupportInitialize)(this.leftRaftingContainer)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.leftRaftingContainer1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.topRaftingContainer)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.bottomRaftingContainer)).EndInit();
 			this.bottomRaftingContainer.ResumeLayout(false);
 			this.bottomRaftingContainer.PerformLayout();
 			this.statusStrip1.ResumeLayout(false);
