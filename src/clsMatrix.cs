@@ -65,8 +65,7 @@ namespace MatrixGrower
             m_afltMatrix = Array.CreateInstance(typeof(float), p_intMaxRows+1, p_intMaxCols+1);
             m_intNumberOfColumns = p_intMaxCols;
             m_intNumberOfRows = p_intMaxRows;
-            // some code elsewhere depends on an 'empty' array starting out with 'nulls'
-            SetDefaultValue(NULLVALUE);
+            SetDefaultValue(p_fltDefaultValue);
         }
 
         /// <summary>
@@ -172,11 +171,15 @@ namespace MatrixGrower
                             }
                             else
                             {
-                                // Only type "F" columns put a value into the matrix.
+                                // Only type "F" columns put a value into the matrix; the bytes of
+                                // any other column are passed over.
                                 if (m_aColumns[j].strType.Equals("F"))
                                     m_afltMatrix.SetValue(binReader.ReadSingle(),m_intNumberOfRows, j);
                                 else
+                                {
                                     MessageBox.Show("Unsupported data format" + m_aColumns[j].strType);
+                                    binReader.ReadBytes(m_aColumns[j].intWidth);
+                                }
                             }
                             // Progress counts the widths declared in the descriptor, not the bytes
                             // the reader actually consumed.
@@ -196,6 +199,12 @@ namespace MatrixGrower
                 }
                 catch (System.IO.EndOfStreamException e)
                 {
+                    MessageBox.Show("An error occurred reading the file" + e.Message);
+                }
+                catch (System.IndexOutOfRangeException e)
+                {
+                    // More records than the matrix has rows: the rows that fit are kept.
+                    m_intNumberOfRows--;
                     MessageBox.Show("An error occurred reading the file" + e.Message);
                 }
                 finally
@@ -334,8 +343,8 @@ namespace MatrixGrower
 
         /// <summary>
         /// The same map folds both rows and columns, so it is indexed by zone number and must be
-        /// longer than the larger dimension. Values add onto the small matrix, and its empty cells
-        /// count as 0 on first use.
+        /// longer than the larger dimension. Values add onto the small matrix, and empty cells of
+        /// either matrix count as 0.
         /// </summary>
         public void TransformIntoMatrix(clsMatrix p_SmallMatrix, int[] p_intIndexMap)
         {
@@ -347,7 +356,7 @@ namespace MatrixGrower
                     // show "Invalid array index" and skip that cell.
                     int I = p_intIndexMap[i];
                     int J = p_intIndexMap[j];
-                    p_SmallMatrix.SetArrayValue(I, J, p_SmallMatrix.fltGetArrayValue(I, J) + (float)m_afltMatrix.GetValue(i, j));
+                    p_SmallMatrix.SetArrayValue(I, J, p_SmallMatrix.fltGetArrayValue(I, J) + fltGetArrayValue(i, j));
                 }
             }
         }
@@ -405,9 +414,9 @@ namespace MatrixGrower
                 sw.WriteLine(p_strDescription);
                 // Record length is 12 bytes: two Int32 indexes plus one float.
                 sw.WriteLine("12");
-                sw.WriteLine("I, I, 1, 4, 0, 5");
-                sw.WriteLine("J, I, 5, 4, 0, 5");
-                sw.WriteLine("TRIPS, F, 9, 4, 2, 10");
+                sw.WriteLine("I,I,1,4,0,5,,,,,,");
+                sw.WriteLine("J,I,5,4,0,5,,,,,,");
+                sw.WriteLine("TRIPS,F,9,4,2,10,,,,,,");
             }
             System.IO.FileStream fs = new System.IO.FileStream(p_strFilePrefix + ".bin", System.IO.FileMode.Create);
             System.IO.BinaryWriter bw = new System.IO.BinaryWriter(fs);

@@ -163,7 +163,7 @@ namespace MatrixGrower
 				TimeSpan elapsedTime = DateTime.Now - startTime;
 
 				dgBatch.Columns[3].Visible = true;
-				dgBatch.Rows[i].Cells[3].Value = "Completed after " + Convert.ToString(intNumberOfIterations) + " iterations and " + Convert.ToString(elapsedTime.Minutes) + " minutes";
+				dgBatch.Rows[i].Cells[3].Value = "Completed after " + Convert.ToString(intNumberOfIterations) + " iterations and " + Convert.ToString((int)elapsedTime.TotalMinutes) + " minutes";
 			} // for
 
 		} // btnGo_Click

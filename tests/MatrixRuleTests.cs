@@ -41,6 +41,43 @@ namespace MatrixGrower.Tests
 		}
 
 		[Fact]
+		public void ReadInFileSkipsOtherColumnTypesStopsAtTheLastRowAndReadsItsOwnOutput()
+		{
+			string strDir = FormTests.NewFolder();
+			try {
+				string strFile = Path.Combine(strDir, "M.bin");
+				ModelFiles.WriteMatrix(strFile, 3, (i, j) => 10 * i + j);
+				string strDCB = Path.ChangeExtension(strFile, "DCB");
+				File.WriteAllText(strDCB, File.ReadAllText(strDCB).Replace("Z1,F,", "Z1,C,"));
+				Ui.WithForm(oForm => {
+					// A column of another type is passed over, so the later ones stay in place.
+					clsMatrix oMatrix = new clsMatrix(oForm, 3, 3);
+					Assert.Equal(3, Ui.Boxes(() => oMatrix.ReadInFile(strFile)).Count);
+					Assert.Equal(new float[] { 0, 32, 33 }, new[] { oMatrix.fltGetArrayValue(3, 1), oMatrix.fltGetArrayValue(3, 2), oMatrix.fltGetArrayValue(3, 3) });
+
+					// Rows past the matrix's last are reported and the rows that fit are kept.
+					oMatrix = new clsMatrix(oForm, 2, 3);
+					Assert.Single(Ui.Boxes(() => oMatrix.ReadInFile(strFile)), s => s.StartsWith("An error occurred reading the file"));
+					Assert.Equal(2, oMatrix.intNumberOfRows);
+					oMatrix.Calculate();
+					Assert.Equal(22 + 23, oMatrix.fltRowTotalValue(2));
+
+					// The descriptor that WriteToLinearBinaryFile writes reads back: one record a cell.
+					oMatrix = new clsMatrix(oForm, 2, 1);
+					oMatrix.SetArrayValue(1, 1, 5);
+					oMatrix.SetArrayValue(2, 1, 7);
+					oMatrix.WriteToLinearBinaryFile(Path.Combine(strDir, "Out"), "BR Matrix");
+					clsMatrix oBack = new clsMatrix(oForm, 2, 2);
+					Assert.Equal(new[] { "Unsupported data formatI", "Unsupported data formatI" }, Ui.Boxes(() => oBack.ReadInFile(Path.Combine(strDir, "Out.bin"))));
+					Assert.Equal(new float[] { 5, 7 }, new[] { oBack.fltGetArrayValue(1, 2), oBack.fltGetArrayValue(2, 2) });
+				});
+			}
+			finally {
+				Directory.Delete(strDir, true);
+			}
+		}
+
+		[Fact]
 		public void CalculateSkipsEmptyCells()
 		{
 			Ui.WithForm(oForm => {
@@ -66,6 +103,13 @@ namespace MatrixGrower.Tests
 				Assert.Equal(4 + 6, oRSAs.fltGetArrayValue(1, 2));
 				Assert.Equal(2 + 8, oRSAs.fltGetArrayValue(2, 1));
 				Assert.Equal(1 + 3 + 7 + 9, oRSAs.fltGetArrayValue(2, 2));
+
+				// Empty cells add nothing, onto the small matrix's own default.
+				clsMatrix oSparse = new clsMatrix(oForm, 2, 2);
+				oSparse.SetArrayValue(1, 1, 3);
+				clsMatrix oOne = new clsMatrix(oForm, 1, 1, 1);
+				oSparse.TransformIntoMatrix(oOne, new[] { 0, 1, 1 });
+				Assert.Equal(1 + 3, oOne.fltGetArrayValue(1, 1));
 			});
 		}
 
