@@ -85,10 +85,9 @@ namespace MatrixGrower
 
         public void ReadInFile(string p_strInputFilePath)
         {
-            string strInputFilePrefix = p_strInputFilePath;
             // The descriptor path is the input path with its last three characters replaced, e.g.
             // "trips.bin" gives "trips.DCB". This assumes a three-character extension.
-            string strDCBFile = strInputFilePrefix.Substring(0, strInputFilePrefix.Length - 3) + "DCB";
+            string strDCBFile = p_strInputFilePath.Substring(0, p_strInputFilePath.Length - 3) + "DCB";
             string strLine;
             string strSep = ",";
             string[] aFields;

@@ -192,8 +192,6 @@ namespace MatrixGrower
 			float p_fltConvergenceCriteria,
 			out int rp_intNumberOfIterations) {
 
-			DateTime timTimeStart = System.DateTime.Now;
-
 			// Compound growth over the whole horizon. With the defaults, 2.5% for 29 years gives
 			// 1.025^29, about 2.05.
 			float fltGrowthFactor = (float)Math.Pow((float)(1 + (p_fltGrowthRate / 100)), p_intNumberOfYears);
