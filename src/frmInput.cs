@@ -84,7 +84,7 @@ namespace MatrixGrower
 			}
 			strTAZDistanceFile = txtDistanceFile.Text;
 
-			string p_strDBFile;
+			string strDBFile;
 			if (txtDB.Text.Length == 0) {
 				MessageBox.Show("Enter the path to the database file", "Error");
 				return;
@@ -93,7 +93,7 @@ namespace MatrixGrower
 				MessageBox.Show("The path to the database file does not exist", "Error");
 				return;
 			}
-			p_strDBFile = txtDB.Text;
+			strDBFile = txtDB.Text;
 
 			int intMaxNumberOfIterations;
 			try {
@@ -115,20 +115,20 @@ namespace MatrixGrower
 
 			int i;
 			string strBaseYearTAZBRFileInDataTable;
-			string strFutureTAZIIFilteInDataTable;
+			string strFutureTAZIIFileInDataTable;
 			string strOutputFileInDataTable;
 
 			// Check validity of inputs
 			for (i = 0; i < dgBatch.Rows.Count; i++) {
-				strFutureTAZIIFilteInDataTable = dgBatch.Rows[i].Cells[0].ToolTipText; 
+				strFutureTAZIIFileInDataTable = dgBatch.Rows[i].Cells[0].ToolTipText; 
 				strBaseYearTAZBRFileInDataTable = dgBatch.Rows[i].Cells[1].ToolTipText; 
 
-				if (strFutureTAZIIFilteInDataTable.Length == 0) {
+				if (strFutureTAZIIFileInDataTable.Length == 0) {
 					MessageBox.Show("You must enter an input II file for row " + Convert.ToString(i));
 					return;
 				}
-				if (!File.Exists(strFutureTAZIIFilteInDataTable)) {
-					MessageBox.Show("File " + strFutureTAZIIFilteInDataTable + " does not exist");
+				if (!File.Exists(strFutureTAZIIFileInDataTable)) {
+					MessageBox.Show("File " + strFutureTAZIIFileInDataTable + " does not exist");
 					return;
 				}
 				if (strBaseYearTAZBRFileInDataTable.Length == 0) {
@@ -142,7 +142,7 @@ namespace MatrixGrower
 			} // for
 
 			for (i = 0; i < dgBatch.Rows.Count; i++) {
-				strFutureTAZIIFilteInDataTable = dgBatch.Rows[i].Cells[0].ToolTipText; 
+				strFutureTAZIIFileInDataTable = dgBatch.Rows[i].Cells[0].ToolTipText; 
 				strBaseYearTAZBRFileInDataTable = dgBatch.Rows[i].Cells[1].ToolTipText; 
 				strOutputFileInDataTable = dgBatch.Rows[i].Cells[2].ToolTipText; 
 				
@@ -151,10 +151,10 @@ namespace MatrixGrower
 				int intNumberOfIterations = 0;
 				ProcessFile(fltGrowthRate,
 					intNumberOfYears,
-					p_strDBFile,
+					strDBFile,
 					strBaseYearTAZBRFileInDataTable,
 					strTAZDistanceFile,
-					strFutureTAZIIFilteInDataTable,
+					strFutureTAZIIFileInDataTable,
 					strOutputFileInDataTable,
 					intMaxNumberOfIterations,
 					fltConvergenceCriteria,
@@ -392,14 +392,14 @@ namespace MatrixGrower
 		private void DoFratar(clsMatrix p_oBRMatrix, float[] p_afltRowGoal, float[] p_afltColumnGoal,
 			int p_intMaxNumberOfIterations, float p_fltMaxConvergenceValue, bool p_blnDebug, out int rp_intNumberOfIterations) {
 
-			bool b1 = true; // flag wether or not we are done
+			bool blnNotDone = true; // flag wether or not we are done
 			int i;
 			int j;
 			int intNumberofIterations = 0;
 			float fltDenominator;
 
 			((IProgress)this).UpdateStatus("Performing Fratar Process",0);
-			while (b1) {
+			while (blnNotDone) {
 				((IProgress)this).UpdateStatus(null,(intNumberofIterations * 100) / p_intMaxNumberOfIterations);
 				for (i = 1; i <= p_oBRMatrix.intNumberOfRows; i++) {
 					for (j = 1; j <= p_oBRMatrix.intNumberOfColumns; j++) {
@@ -437,10 +437,10 @@ namespace MatrixGrower
 				// With a maximum of 10 the loop ends after the tenth pass. That pass is neither
 				// convergence-checked nor followed by Calculate, and 10 is reported.
 				if (intNumberofIterations >= p_intMaxNumberOfIterations) {
-					b1 = false;
+					blnNotDone = false;
 				}
 				else {
-					bool b2 = true;
+					bool blnConverged = true;
 					p_oBRMatrix.Calculate(); // recalc the row, col, and total trips
 					for (i = 1; i <= p_oBRMatrix.intNumberOfRows; i++) {
 						// The test is a relative difference; the default 0.10 means within 10%. A
@@ -448,20 +448,20 @@ namespace MatrixGrower
 						// counts as converged. A zero goal with a nonzero total gives Infinity and
 						// does not.
 						if (System.Math.Abs((p_afltRowGoal[i] - p_oBRMatrix.fltRowTotalValue(i)) / p_afltRowGoal[i]) > p_fltMaxConvergenceValue) {
-							b2 = false;
+							blnConverged = false;
 							break;
 						}
 					}
-					if (b2) {
+					if (blnConverged) {
 						for (j = 1; j <= p_oBRMatrix.intNumberOfColumns; j++) {
 							if (System.Math.Abs((p_afltColumnGoal[j] - p_oBRMatrix.fltColumnTotalValue(j)) / p_afltColumnGoal[j]) > p_fltMaxConvergenceValue) {
-								b2 = false;
+								blnConverged = false;
 								break;
 							}
 						}
 					}
 					// Determine if we are done
-					b1 = !b2;
+					blnNotDone = !blnConverged;
 				} // else
 				// debug output
 				if (p_blnDebug) {
@@ -485,13 +485,13 @@ namespace MatrixGrower
 					int n = 5;
 					int[] intaClosestI = new int[n];
 					CalculateMins("R", i, p_oBRMatrix, p_oDistMatrix, intaClosestI,n);
-					float tmp;
+					float fltSum;
 					for (j = 1; j <= p_oBRMatrix.intNumberOfColumns; j++) {
-						tmp = 0;
+						fltSum = 0;
 						for (int k2=0; k2 < n; k2++) {
-							tmp = tmp + p_oBRMatrix.fltGetArrayValue(intaClosestI[k2],j);
+							fltSum = fltSum + p_oBRMatrix.fltGetArrayValue(intaClosestI[k2],j);
 						}
-						p_oBRMatrix.SetArrayValue(i,j,(float)(tmp *.01));
+						p_oBRMatrix.SetArrayValue(i,j,(float)(fltSum *.01));
 					}
 				} // if
 				if (i % 100 == 0) ((IProgress)this).UpdateStatus(null,(i * 100) / p_oBRMatrix.intNumberOfRows );
@@ -505,15 +505,15 @@ namespace MatrixGrower
 					int n = 5;
 					int[] intaClosestI = new int[n + 1];
 					CalculateMins("C", j, p_oBRMatrix, p_oDistMatrix, intaClosestI,n);
-					float tmp;
+					float fltSum;
 					for (i = 1; i <= p_oBRMatrix.intNumberOfRows; i++) {
-						tmp = 0;
+						fltSum = 0;
 						for (int k2 = 0; k2 < n; k2++) {
-							tmp = tmp + p_oBRMatrix.fltGetArrayValue(i,intaClosestI[k2]);
+							fltSum = fltSum + p_oBRMatrix.fltGetArrayValue(i,intaClosestI[k2]);
 						}
 						// Adds to the cell rather than replacing it, so values placed by the row
 						// pass are kept.
-						p_oBRMatrix.SetArrayValue(i, j, (float)(tmp * .01 + p_oBRMatrix.fltGetArrayValue(i, j)));
+						p_oBRMatrix.SetArrayValue(i, j, (float)(fltSum * .01 + p_oBRMatrix.fltGetArrayValue(i, j)));
 					}
 				} // if
 				if (j % 100 == 0) ((IProgress)this).UpdateStatus(null,(j * 100) / p_oBRMatrix.intNumberOfColumns);
